@@ -177,9 +177,8 @@ public class PlayerMonster : MonoBehaviour, IDamagable
         {
             findeNest.SetActive(false);
             InNestZone = true;
-            // The "press E" hint shows only on entry with full stamina; laying an egg itself
-            // checks Egging instead.
-            if (Stamina >= maxStamina)
+            // The "press E" hint shows on entry when an egg can be laid, as Update checks it.
+            if (Egging >= 1)
             {
                 pressE.SetActive(true);
             }
