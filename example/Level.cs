@@ -203,21 +203,19 @@ public static class Level
     public static string Status()
     {
         var position = PlayerMonster.Instance.transform.position;
+        var nearest = Object.FindObjectsOfType<EnemyBase>().OrderBy(e => Vector3.Distance(e.transform.position, position))
+            .Select(e => string.Format(CultureInfo.InvariantCulture, "{0} at ({1:f1} {2:f1})", e.GetType().Name, e.transform.position.x, e.transform.position.z))
+            .FirstOrDefault();
         return string.Format(CultureInfo.InvariantCulture,
             "t={0:f2} player=({1:f2} {2:f2} {3:f2}) health={4:f2} stamina={5:f2} experience={6:f2} egg={7:f2} saves={8}"
             + " youWin={9} restart={10} pressE={11} findeNest={12} [{13}] camera={14:f2}"
-            + " bazookas={15} riffles={16} tanks={17} copters={18} bullets={19} eggs={20} minions={21}",
+            + " bazookas={15} riffles={16} tanks={17} copters={18} bullets={19} eggs={20} minions={21} nearest enemy: {22}",
             Time.time, position.x, position.y, position.z, healthBar.value, staminaBar.value, expirienceBar.value,
-            eggBar.value, savesCount.text, Shown(youWin), Shown(restartButton) || Shown(restartPanel), Shown(pressE),
-            Shown(findeNest), string.Join(" ", GUI.labels), camera.orthographicSize,
+            eggBar.value, savesCount.text, youWin.activeSelf, restartButton.activeSelf || restartPanel.activeSelf, pressE.activeSelf,
+            findeNest.activeSelf, string.Join(" ", GUI.labels), camera.orthographicSize,
             Object.FindObjectsOfType<Bazooka>().Length, Object.FindObjectsOfType<Riffle>().Length,
             Object.FindObjectsOfType<Tank>().Length, Object.FindObjectsOfType<Copter>().Length,
             Object.FindObjectsOfType<Bullet>().Length, Object.FindObjectsOfType<Egg>().Length,
-            Object.FindObjectsOfType<Minion>().Length);
-    }
-
-    static bool Shown(GameObject obj)
-    {
-        return obj.activeSelf;
+            Object.FindObjectsOfType<Minion>().Length, nearest ?? "none");
     }
 }

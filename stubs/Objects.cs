@@ -189,7 +189,6 @@ namespace UnityEngine
             if (!loaded.TryGetValue(path, out var asset))
             {
                 asset = Activator.CreateInstance<T>();
-                asset.name = path;
                 foreach (var line in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Resources", path + ".asset")))
                 {
                     var parts = line.Split(':', 2);
