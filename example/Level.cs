@@ -185,9 +185,10 @@ public static class Level
     {
         foreach (var (name, value) in fields)
         {
+            const BindingFlags declared = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
             var type = target.GetType();
-            while (type.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly) == null) type = type.BaseType;
-            type.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).SetValue(target, value);
+            while (type.GetField(name, declared) == null) type = type.BaseType;
+            type.GetField(name, declared).SetValue(target, value);
         }
     }
 
