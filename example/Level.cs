@@ -193,6 +193,21 @@ public static class Level
     }
 
     /// <summary>
+    /// Holds the inputs from the next frame on: a name alone is a button, name=value an axis.
+    /// </summary>
+    public static void Hold(string[] inputs)
+    {
+        Input.held.Clear();
+        Input.axes.Clear();
+        foreach (var input in inputs)
+        {
+            var pair = input.Split('=');
+            if (pair.Length == 2) Input.axes[pair[0]] = float.Parse(pair[1], CultureInfo.InvariantCulture);
+            else Input.held.Add(input);
+        }
+    }
+
+    /// <summary>
     /// The restart button and the restart panel call GameUtils.RestartLevel.
     /// </summary>
     public static void Click()

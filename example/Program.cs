@@ -2,7 +2,6 @@
 // "N name name=value ..." holds buttons (Jump, Egg, Dodge, Mouse0, Mouse1) and axes (Horizontal,
 // Vertical) for N frames; "click" clicks the restart button or panel that is shown.
 using System;
-using System.Globalization;
 using UnityEngine;
 
 Level.Load();
@@ -17,14 +16,7 @@ while ((line = Console.ReadLine()) != null)
     }
     else if (int.TryParse(words[0], out int frames))
     {
-        Input.held.Clear();
-        Input.axes.Clear();
-        foreach (var word in words[1..])
-        {
-            var pair = word.Split('=');
-            if (pair.Length == 2) Input.axes[pair[0]] = float.Parse(pair[1], CultureInfo.InvariantCulture);
-            else Input.held.Add(word);
-        }
+        Level.Hold(words[1..]);
         for (int i = 0; i < frames; i++) Engine.RunFrame();
     }
     else

@@ -29,14 +29,7 @@ static class Play
 
     public static void Frames(int count, params string[] inputs)
     {
-        Input.held.Clear();
-        Input.axes.Clear();
-        foreach (var input in inputs)
-        {
-            var pair = input.Split('=');
-            if (pair.Length == 2) Input.axes[pair[0]] = float.Parse(pair[1]);
-            else Input.held.Add(input);
-        }
+        Level.Hold(inputs);
         for (int i = 0; i < count; i++) Engine.RunFrame();
     }
 
