@@ -87,11 +87,13 @@ public class EnemyBase : MonoBehaviour, IDamagable, IFireable
     }
 
     /// <summary>
-    /// Once health reaches zero Die runs; otherwise a hit triggers knockback and an effect, except
-    /// while burning, since burn damage arrives every frame.
+    /// Once health reaches zero Die runs, and later hits before the destroy are ignored; otherwise a
+    /// hit triggers knockback and an effect, except while burning, since burn damage arrives every
+    /// frame.
     /// </summary>
     public virtual void TakeDamage(float damage)
     {
+        if (health <= 0) return;
         health -= damage;
 
         if (health <= 0)
@@ -199,7 +201,7 @@ public class EnemyBase : MonoBehaviour, IDamagable, IFireable
 
         // Knockback pushes away from the player, fading by knockBackFalloff per second until zero.
         agent.Move((transform.position - player.transform.position) * knockBackStrength);
-        if (knockBackStrength > 0)
+        if (knockBackStrength > knockBackFalloff * Time.deltaTime)
         {
             knockBackStrength -= knockBackFalloff * Time.deltaTime;
         }

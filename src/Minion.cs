@@ -40,17 +40,17 @@ public class Minion : MonoBehaviour
         if (Vector3.Distance(transform.position, player.transform.position) < followRange)
         {
             animator.SetFloat("moveSpeed", 0);
+            inMoveToPlayer = false;
             return;
         }
 
-        // A new target is picked near the player only when the previous one is reached.
+        // A new target is picked near the player once the previous one is reached or dropped.
         if (!inMoveToPlayer)
         {
-            inMoveToPlayer = true;
-
             animator.SetFloat("moveSpeed", moveSpeed);
             Vector3 point;
-            GameUtils.RandomPoint(player.transform.position, followRange + UnityEngine.Random.Range(0, 1f), out point);
+            // A miss of the NavMesh leaves inMoveToPlayer off, so the next frame tries again.
+            inMoveToPlayer = GameUtils.RandomPoint(player.transform.position, followRange + UnityEngine.Random.Range(0, 1f), out point);
 
             destPoint = point;
         }

@@ -72,6 +72,7 @@ public class PlayerMonster : MonoBehaviour, IDamagable
     Settings settings;
 
     float moveTime;
+    Color color;
 
     Vector3 playerInput = Vector3.zero;
     Vector3 moveDirection = Vector3.zero;
@@ -163,6 +164,7 @@ public class PlayerMonster : MonoBehaviour, IDamagable
         maxExpirience = settings.playerMaxExpirience;
         eggingSpeed = settings.playerEggingSpeed;
         Expirience = 0;
+        color = monsterRenderer.material.color;
     }
 
     public void EggDone()
@@ -314,14 +316,14 @@ public class PlayerMonster : MonoBehaviour, IDamagable
     }
 
     /// <summary>
-    /// Flashes the material white for 0.3 s, then restores the colour saved at the start.
+    /// Flashes the material white for 0.3 s, then restores the colour saved in Awake, so that a
+    /// hit during a flash does not keep the white.
     /// </summary>
     IEnumerator DamageCoroutine()
     {
-        Color oldColor = monsterRenderer.material.color;
         monsterRenderer.material.color = Color.white;
         yield return new WaitForSeconds(0.3f);
-        monsterRenderer.material.color = oldColor;
+        monsterRenderer.material.color = color;
     }
 
     /// <summary>

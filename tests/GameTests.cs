@@ -17,6 +17,8 @@ public class GameTests
         Frames(1);
         Assert.Single(Object.FindObjectsOfType<Riffle>());
         riffle.TakeDamage(1);
+        // A second hit in the frame it dies, as a burn after a punch, counts no second death.
+        riffle.TakeDamage(1);
         Frames(1);
         Assert.Empty(Object.FindObjectsOfType<Riffle>());
         Assert.Equal(0, TroopsSpawnPoint.tropsOnMap);
@@ -159,6 +161,7 @@ public class GameTests
     public void AnEnemyChasesShootsAtItsIntervalAndItsBulletsHurtOrStopAtOtherColliders()
     {
         Start(enemies: false);
+        var color = Player.GetComponent<Renderer>().material.color;
         var riffle = Spawn<Riffle>(-10, 0);
         Spawn<Riffle>(0, 10);
         Frames(50);
@@ -174,8 +177,12 @@ public class GameTests
         Player.TakeDamage(Player.Heath);
         Assert.True(Player.IsDead);
         Assert.True(Level.restartButton.activeSelf);
+        // A second hit while the first still flashes white: the colour comes back all the same.
+        Frames(5);
+        Player.TakeDamage(1);
         Frames(100);
         Assert.Empty(Object.FindObjectsOfType<Bullet>());
+        Assert.Equal(color, Player.GetComponent<Renderer>().material.color);
     }
 
     [Fact]
