@@ -210,7 +210,7 @@ public class EnemyBase : MonoBehaviour, IDamagable, IFireable
 
     protected virtual void LeaveBlood()
     {
-        var blood = Instantiate(bloodParticle, bottomPoint.position, Quaternion.identity) as GameObject;
+        var blood = Instantiate(bloodParticle, bottomPoint.position, Quaternion.identity);
         // A negative random scale can mirror the decal as well as resize it.
         blood.transform.localScale *= Random.Range(-1.5f, 1.5f);
         blood.transform.RotateAround(Vector3.up, Random.Range(0, 180));
@@ -218,7 +218,7 @@ public class EnemyBase : MonoBehaviour, IDamagable, IFireable
 
     protected virtual void Shot()
     {
-        var bull = Instantiate(bullet, dulo.position, dulo.rotation) as Bullet;
+        var bull = Instantiate(bullet, dulo.position, dulo.rotation);
         // Passing this GameObject lets the bullet skip this enemy's own collider.
         bull.Setup(gameObject, damage, bulletSpeed);
     }
