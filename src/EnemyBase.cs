@@ -141,9 +141,7 @@ public class EnemyBase : MonoBehaviour, IDamagable, IFireable
             if (!inFreeMove)
             {
                 inFreeMove = true;
-                Vector3 point;
-                GameUtils.RandomPoint(transform.position, 10f, out point);
-                freeMoveDest = point;
+                GameUtils.RandomPoint(transform.position, 10f, out freeMoveDest);
             }
             else if (Vector3.Distance(transform.position, freeMoveDest) <= attackDistance)
             {
@@ -156,8 +154,7 @@ public class EnemyBase : MonoBehaviour, IDamagable, IFireable
                 agent.Move(Vector3.Normalize(forward) * moveSpeed);
                 // Y is zeroed so the enemy only turns around the vertical axis.
                 forward.y = 0;
-                Quaternion rotation = Quaternion.LookRotation(forward);
-                transform.rotation = rotation;
+                transform.rotation = Quaternion.LookRotation(forward);
             }
         }
         else
@@ -167,8 +164,7 @@ public class EnemyBase : MonoBehaviour, IDamagable, IFireable
                 Vector3 forward = player.transform.position - transform.position;
                 agent.Move(Vector3.Normalize(forward) * moveSpeed);
                 forward.y = 0;
-                Quaternion rotation = Quaternion.LookRotation(forward);
-                transform.rotation = rotation;
+                transform.rotation = Quaternion.LookRotation(forward);
             }
             else
             {
@@ -192,8 +188,7 @@ public class EnemyBase : MonoBehaviour, IDamagable, IFireable
                     {
                         Vector3 forward = player.transform.position - transform.position;
                         forward.y = 0;
-                        Quaternion rotation = Quaternion.LookRotation(forward);
-                        transform.rotation = rotation;
+                        transform.rotation = Quaternion.LookRotation(forward);
                     }
                 }
             }

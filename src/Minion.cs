@@ -48,11 +48,8 @@ public class Minion : MonoBehaviour
         if (!inMoveToPlayer)
         {
             animator.SetFloat("moveSpeed", moveSpeed);
-            Vector3 point;
             // A miss of the NavMesh leaves inMoveToPlayer off, so the next frame tries again.
-            inMoveToPlayer = GameUtils.RandomPoint(player.transform.position, followRange + UnityEngine.Random.Range(0, 1f), out point);
-
-            destPoint = point;
+            inMoveToPlayer = GameUtils.RandomPoint(player.transform.position, followRange + UnityEngine.Random.Range(0, 1f), out destPoint);
         }
         else
         {
@@ -60,8 +57,7 @@ public class Minion : MonoBehaviour
             // The step is moveSpeed per frame, not scaled by frame time.
             agent.Move(Vector3.Normalize(forward) * moveSpeed);
             forward.y = 0;
-            Quaternion rotation = Quaternion.LookRotation(forward);
-            transform.rotation = rotation;
+            transform.rotation = Quaternion.LookRotation(forward);
 
             // The target is cleared only within 0.1 units; a point that is never reached keeps the
             // minion heading there.

@@ -235,8 +235,7 @@ public class PlayerMonster : MonoBehaviour, IDamagable
         // Facing changes only with input, so the last direction stays when idle.
         if (playerInput.sqrMagnitude > 0)
         {
-            Quaternion newDirection = Quaternion.LookRotation(playerInput);
-            rotTransform.rotation = newDirection;
+            rotTransform.rotation = Quaternion.LookRotation(playerInput);
         }
 
         if (Input.GetMouseButtonDown(0))
