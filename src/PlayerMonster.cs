@@ -81,7 +81,7 @@ public class PlayerMonster : MonoBehaviour, IDamagable
     /// <summary>
     /// Setting health also drives the animator parameter and the health bar.
     /// </summary>
-    public float Heath
+    public float Health
     {
         get
         {
@@ -158,8 +158,8 @@ public class PlayerMonster : MonoBehaviour, IDamagable
         moveSpeed = settings.playerMoveSpeed;
         jumpSpeed = settings.playerJumpSpeed;
         gravity = settings.playerJumpGravity;
-        // maxHealth is assigned before Heath so the bar division has a value.
-        Heath = maxHealth = settings.playerMaxHealth;
+        // maxHealth is assigned before Health so the bar division has a value.
+        Health = maxHealth = settings.playerMaxHealth;
         Stamina = maxStamina = settings.playerMaxStamina;
         maxExpirience = settings.playerMaxExpirience;
         eggingSpeed = settings.playerEggingSpeed;
@@ -330,11 +330,11 @@ public class PlayerMonster : MonoBehaviour, IDamagable
     /// </summary>
     public void TakeDamage(float damage)
     {
-        Heath -= damage;
+        Health -= damage;
 
         StartCoroutine(DamageCoroutine());
 
-        if (Heath <= 0)
+        if (Health <= 0)
         {
             Die();
         }

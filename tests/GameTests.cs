@@ -171,10 +171,10 @@ public class GameTests
 
         Frames(250);
         Assert.InRange(Vector3.Distance(riffle.transform.position, Player.transform.position), 5.5f, 6);
-        float lost = settings.playerMaxHealth - Player.Heath;
+        float lost = settings.playerMaxHealth - Player.Health;
         Assert.InRange(lost / settings.riffleDamage, 3, 4);
 
-        Player.TakeDamage(Player.Heath);
+        Player.TakeDamage(Player.Health);
         Assert.True(Player.IsDead);
         Assert.True(Level.restartButton.activeSelf);
         // A second hit while the first still flashes white: the colour comes back all the same.
@@ -203,7 +203,7 @@ public class GameTests
         Assert.Equal(settings.maxTroops, TroopsSpawnPoint.tropsOnMap);
         Assert.Equal(settings.maxTanks, Object.FindObjectsOfType<Tank>().Length);
 
-        Player.TakeDamage(Player.Heath);
+        Player.TakeDamage(Player.Health);
         Object.FindObjectsOfType<Tank>()[0].TakeDamage(1000);
         int copters = Object.FindObjectsOfType<Copter>().Length;
         Frames(1500);
@@ -217,7 +217,7 @@ public class GameTests
         Start(enemies: false);
         Frames(50, "Mouse1");
         WalkTo(4);
-        Player.TakeDamage(Player.Heath);
+        Player.TakeDamage(Player.Health);
         Level.Click();
 
         Assert.Equal(Vector3.zero, Player.transform.position);
